@@ -194,6 +194,7 @@ public class ButtonClickActions : MonoBehaviour {
         }
         else if (btn_type == "energy")
         {
+            GC.UpdateEnergy(1);
         }
         else if (btn_type == "back")
         {

@@ -139,9 +139,12 @@ public class GameController : MonoBehaviour {
         {
             AdsManager.Instance.OnRewardedVideoCallBack -= freeCashButtonCallBack;
 
-            // Throws NullReferenceException if no GameUp is in the scene.
+            // With an end-of-level screen open the video doubles its reward; else it pays rewardAmount.
             GameUp temp = FindObjectOfType<GameUp>() as GameUp;
-            temp.doubleReward("completed");
+            if (temp)
+                temp.doubleReward("completed");
+            else
+                UpdateCash(rewardAmount);
         }
     }
 
@@ -500,7 +503,7 @@ public class GameController : MonoBehaviour {
                         PopUp.name = "Exit";
                         PopUp.GetComponent<RectTransform>().SetParent(transform, false);
 
-                        PopUp.GetComponent<DialogBox>().SetPopUpDetails("ExitPopUP", "Exit", "Yes", "No", "Do you want to Exit", null);
+                        PopUp.GetComponent<GenericPopUp>().setPopUp("Exit", "Do you want to Exit", "Yes", "quit");
 
                         print("Instatiate Exit PoP Up");
                     }
@@ -569,6 +572,7 @@ public class GameController : MonoBehaviour {
 
     public void UpdateEnergy(int inc)
     {
+        setHeaderUI("energy", inc);
     }
 
     public void PurchaseEnergy()

@@ -276,9 +276,9 @@ public class GameUp : MonoBehaviour {
 	}
 
 	public void collectReward () {
-		// counter is 1 normally and 2 after one completed video. The bonus is added once and is
-		// not multiplied here, although doubleReward shows it multiplied.
-		GameC.UpdateCash(PlayerPrefs.GetInt("CashReward")*counter+PlayerPrefs.GetInt("LevelBonus"));
+		// counter is 1 normally and 2 after one completed video; the bonus is multiplied as
+		// doubleReward shows it.
+		GameC.UpdateCash(PlayerPrefs.GetInt("CashReward")*counter+PlayerPrefs.GetInt("LevelBonus")*counter);
 		GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward")*counter);
 		GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore")*counter);
 

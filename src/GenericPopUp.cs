@@ -38,6 +38,12 @@ public class GenericPopUp : MonoBehaviour {
 			
 		}else if (action.Equals ("PolicyYes")) {
 			PlayerPrefs.SetFloat("PolicyAgreed",1);
+		}else if (action.Equals ("energyPurchase")) {
+			GameController GC = FindObjectOfType<GameController> ();
+			if (GC.buyFromCash (100))
+				GC.EnergyAdd (1);
+		}else if (action.Equals ("RewardedVideo")) {
+			FindObjectOfType<GameController> ().freeCashButton ();
 		}
 
 		if(action.Equals("quit")){

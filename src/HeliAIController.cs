@@ -349,9 +349,9 @@ public class HeliAIController : MonoBehaviour
 
                 print("Sky diver index :" + i);
 
-                // Divers are released in array order via currentSkyDiver. The alert position comes
-                // from the entry that passed the checks.
-                GameObject skyDiverObject = skyDivers[currentSkyDiver].CommandoEnmey;
+                // The diver and its alert position come from the entry that passed the checks;
+                // currentSkyDiver counts the drops.
+                GameObject skyDiverObject = skyDivers[i].CommandoEnmey;
                 skyDiverObject.SetActive(true);
                 // Unparented so the diver falls on its own instead of moving with the helicopter.
                 skyDiverObject.transform.parent = null;
