@@ -211,6 +211,7 @@ public static class Scenes
         firing.dependencyTime = 2;
         firing.skyDivers = new HeliAIController.SkyDivers[0];
         firing.fire.bulletPrefab = Shot("Bullet", 5, new Vector3(0.5f, 0.5f, 0.5f), "Tank", "Player", "CityTarget");
+        firing.fire.bulletPrefab.tag = "Bullet";
         firing.fire.bulletPrefab.GetComponent<Rigidbody>().useGravity = false;
 
         var ragdoll = Box("Ragdoll", new Vector3(-50, 0, 0), Vector3.one);
@@ -244,7 +245,9 @@ public static class Scenes
         var g = Box(name, position, new Vector3(6, 3, 10), "Heli");
         g.AddComponent<Rigidbody>().isKinematic = true;
         g.AddComponent<AudioSource>();
-        g.AddComponent<hoMove>().pointMessage = "HeliHoMovePoint";
+        var mover = g.AddComponent<hoMove>();
+        mover.pointMessage = "HeliHoMovePoint";
+        mover.speed = 15;
         var heli = g.AddComponent<HeliAIController>();
         heli.path = path;
         var bar = UI(name + "PowerBar", hud);
