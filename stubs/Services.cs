@@ -43,7 +43,7 @@ namespace UnityEngine
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
             string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
-            return file == null ? null : new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+            return file == null ? null : new TextAsset { text = File.ReadAllText(file) };
         }
     }
 

@@ -133,7 +133,7 @@ public class MenuTests
         Assert.Equal(buttons.ClickSound, click.lastPlayed);
 
         buttons.setMusic(false);
-        Assert.Equal(("False", false, "OFF"), (PlayerPrefs.GetString("Musics"), buttons.MusicSource.isPlaying, buttons.Musics.GetComponentInChildren<Text>().text));
+        Assert.Equal(("False", false, "OFF"), (PlayerPrefs.GetString("Musics"), buttons.MusicSource.isPlaying, buttons.Musics.gameObject.GetComponentInChildren<Text>().text));
         buttons.setMusic(true);
         Assert.True(buttons.MusicSource.isPlaying);
     }

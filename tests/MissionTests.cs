@@ -112,7 +112,7 @@ public class MissionTests
         Assert.Equal((1, 100), (level.enemiesKilled, level.ref_GamePlayController.score));
         float height = firing.transform.position.y;
         Host.Run(1);
-        Assert.True(firing.transform.position.y < height && firing.GetComponentInChildren<ParticleSystem>());
+        Assert.True(firing.transform.position.y < height && firing.gameObject.GetComponentInChildren<ParticleSystem>());
         Host.Run(2.1f);
         Assert.False(firing);
 
