@@ -22,7 +22,6 @@ static class Game
     }
 
     public static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>();
-    public static GameObject Find(string name) => GameObject.Find(name);
 
     public static string Output(Action act)
     {

@@ -16,7 +16,7 @@ public class MenuTests
         buttons = Game.Find<ButtonClickActions>();
     }
 
-    static float Alpha(string menu) => Game.Find(menu).GetComponent<CanvasGroup>().alpha;
+    static float Alpha(string menu) => GameObject.Find(menu).GetComponent<CanvasGroup>().alpha;
     static GenericPopUp[] PopUps() => UnityEngine.Object.FindObjectsOfType<GenericPopUp>();
 
     [Fact]

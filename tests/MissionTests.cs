@@ -11,8 +11,8 @@ public class MissionTests
     public MissionTests()
     {
         Game.Open(2);
-        special = Game.Find("SpecialHeli").GetComponent<HeliAIController>();
-        firing = Game.Find("FiringHeli").GetComponent<HeliAIController>();
+        special = GameObject.Find("SpecialHeli").GetComponent<HeliAIController>();
+        firing = GameObject.Find("FiringHeli").GetComponent<HeliAIController>();
         tank = Game.Find<TankController>();
         level = KS_GameController.Instance;
         diver = special.skyDivers[0].CommandoEnmey;
