@@ -1,7 +1,7 @@
 // Stand-ins for outside packages the scripts call: the tank gun (RTC_TankGunController), the FPS player kit
 // (InputControl, FPSPlayer, PlayAudioAtPos) and the ad and analytics service (AdsManager). Own code written
-// from the scripts' calls; the ad service shows no ads, it completes a rewarded video at once and prints
-// each other call.
+// from the scripts' calls; the ad service shows no ads, it completes a rewarded video at once (or reports
+// it skipped) and prints each other call.
 using System;
 using UnityEngine;
 
@@ -45,6 +45,7 @@ public class AdsManager : MonoBehaviour
 {
     public static AdsManager Instance;
     public bool videoReady = true;
+    public bool videoSkipped;
     public event Action<RewardVideoResults, RewardType, int> OnRewardedVideoCallBack;
 
     void Awake() => Instance = this;
@@ -54,7 +55,7 @@ public class AdsManager : MonoBehaviour
     public void ShowUnityAds_RewardedVideo(RewardType type, int amount)
     {
         print("ShowUnityAds_RewardedVideo " + type + " " + amount);
-        OnRewardedVideoCallBack?.Invoke(RewardVideoResults.Completed, type, amount);
+        OnRewardedVideoCallBack?.Invoke(videoSkipped ? RewardVideoResults.Skipped : RewardVideoResults.Completed, type, amount);
     }
 
     public void ShowBanner() => print("ShowBanner");
