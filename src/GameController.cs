@@ -133,12 +133,10 @@ public class GameController : MonoBehaviour {
 
     private void freeCashButtonCallBack(RewardVideoResults result, RewardType type, int rewardAmount)
     {
-        // The handler detaches only on a completed video, so a skipped or failed one leaves it
-        // attached for the next result.
+        // The handler detaches on every result, so the next press subscribes it once again.
+        AdsManager.Instance.OnRewardedVideoCallBack -= freeCashButtonCallBack;
         if( result.Equals(RewardVideoResults.Completed) )
         {
-            AdsManager.Instance.OnRewardedVideoCallBack -= freeCashButtonCallBack;
-
             // With an end-of-level screen open the video doubles its reward; else it pays rewardAmount.
             GameUp temp = FindObjectOfType<GameUp>() as GameUp;
             if (temp)
@@ -554,9 +552,10 @@ public class GameController : MonoBehaviour {
         cashCurrent = PlayerPrefs.GetInt("total_cash");
         // A negative inc sets the target below the current value, so the counter ends on the next
         // frame.
-        cashTarget = PlayerPrefs.GetInt("total_cash") + inc;
+        cashTarget = PlayerPrefs.GetInt("total_cash") + cashValue + inc;
         isCashUpdated = true;
-        cashValue = inc;
+        // Adds to a gain still counting, which is saved with it when the counter ends.
+        cashValue += inc;
         CashEffect.Play();
     }
 
@@ -564,8 +563,8 @@ public class GameController : MonoBehaviour {
     {
         isCounter = true;
         goldCurrent = PlayerPrefs.GetInt("total_gold");
-        goldTarget = PlayerPrefs.GetInt("total_gold") + inc;
-        goldValue = inc;
+        goldTarget = PlayerPrefs.GetInt("total_gold") + goldValue + inc;
+        goldValue += inc;
         isGoldUpdated = true;
         GoldEffect.Play();
     }

@@ -228,7 +228,7 @@ public class GameUp : MonoBehaviour {
 			isBoost=true;
 			targetXp=PlayerPrefs.GetInt("XpReward");
 			XPNeededTxt.text = PlayerPrefs.GetInt("XpReward").ToString()+"/"+GameC.nextTargetXp.ToString();
-			// Collect stays hidden until the XP bar has reached targetXp.
+			// Collect stays hidden until the XP bar has reached targetXp or the level threshold.
 			CollectButtton.SetActive(false);
 		}else if (PlayerPrefs.GetString ("GameStatus").Equals ("GameOver")) {
 			BonusRewardCash.text = PlayerPrefs.GetInt ("LevelBonus").ToString();
@@ -252,16 +252,18 @@ public class GameUp : MonoBehaviour {
 			timer+=Time.deltaTime;
 			if (timer >= 0.5f)
 			{
+				timer = 0.0f;
 				xpBoost+=1;
 				xpBar.fillAmount= (xpBoost*1f)/GameC.nextTargetXp;
 				XPReward.text="LvL "+GameC.currentLvl.ToString();
 				XPNeededTxt.text=xpBoost.ToString()+"/"+GameC.nextTargetXp.ToString();
-				// Reaching the level threshold stops the animation even when targetXp is not
-				// reached yet. In that case the second check below does not re-enable Collect.
+				// Reaching the level threshold stops the animation, even before targetXp, and
+				// shows Collect.
 				if(xpBoost>=GameC.nextTargetXp)
 				{
 					xpBar.fillAmount= 1f;
 					isBoost=false;
+					CollectButtton.SetActive(true);
 					LvLParticles.Play(true);
 					XPReward.text="LvL "+GameC.currentLvl.ToString();
 				}
@@ -296,9 +298,8 @@ public class GameUp : MonoBehaviour {
 		}else if(msg.Equals("completed"))
 		{
 			messageBox.GetComponent<MessageBoxSady>().UpdateMessage("congrats! reward has been doubled.");
-			// Each completed video increments counter, so a second video would triple the values,
-			// not double them again.
-			counter++;
+			// The reward is doubled once, however many videos are completed.
+			counter = 2;
 			LevelRewardCash.text = (PlayerPrefs.GetInt ("CashReward")*counter).ToString();
 			LevelRewardGold.text = (PlayerPrefs.GetInt ("GoldReward")*counter).ToString();
 			BonusRewardCash.text = (PlayerPrefs.GetInt ("LevelBonus") * counter).ToString();
@@ -312,11 +313,10 @@ public class GameUp : MonoBehaviour {
 
 	void doublerewardBtnCallBack(RewardVideoResults result,RewardType type,int rewardAmmount)
 	{
-			// The handler unsubscribes only on Completed. After a skip or a failure it stays
-			// attached, so each button press adds another subscription.
+			// The handler unsubscribes on every result, so each button press subscribes it once.
+			AdsManager.Instance.OnRewardedVideoCallBack -=doublerewardBtnCallBack;
 			if(result.Equals(RewardVideoResults.Completed))
 			{
-				AdsManager.Instance.OnRewardedVideoCallBack -=doublerewardBtnCallBack;
 				doubleReward("completed");
 			}else if(result.Equals(RewardVideoResults.Skipped))
 			{

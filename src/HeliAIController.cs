@@ -326,11 +326,12 @@ public class HeliAIController : MonoBehaviour
 
     void ThrowSkyDiverCommado()
     {
-        // Once every diver is dropped, the type becomes Normal. The helicopter stays destroyable
-        // but no longer reports to the level manager.
+        // Once every diver is dropped, a helicopter that ignored damage (None) becomes Normal and
+        // can be destroyed; special and enemy helicopters keep their type and still report when destroyed.
         if (currentSkyDiver >= totalSkyDivers)
         {
-            heliDestroyType = HeliDestroyType.Normal;
+            if (heliDestroyType.Equals(HeliDestroyType.None))
+                heliDestroyType = HeliDestroyType.Normal;
             return;
         }
 

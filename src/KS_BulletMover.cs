@@ -73,15 +73,18 @@ public class KS_BulletMover : MonoBehaviour
                     col.gameObject.GetComponent<TankController>().Damage(damage);
                 }
                 Destroy(gameObject);
+                return;
             }
-            else if(!col.gameObject.tag.Equals(gameObject.tag))
+            else if(!col.gameObject.tag.Equals(gameObject.tag) && System.Array.IndexOf(targetTag, col.gameObject.tag) < 0)
             {
+                // Anything that is neither a target nor a bullet gets one effect, and the bullet goes.
                 print("else here");
                 GameObject instance = Instantiate(hitEffect, gameObject.transform.position, Quaternion.identity);
                    instance.transform.parent = col.gameObject.transform;
                 Destroy(instance, 3);
                  print("col.GameObject.Name :" + col.gameObject.name + "TAG :" + col.gameObject.tag);
                   Destroy(gameObject);
+                  return;
             }
         }
 

@@ -72,9 +72,11 @@ public class MenuTests
         buttons.actionOfButton("gold");
         Host.Frame();
         Assert.Equal((Color.cyan, 1500), (gc.cashTxt.color, PlayerPrefs.GetInt("total_cash")));
-        Host.Run(11);
-        Assert.Equal((1550, 200), (PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetInt("total_gold")));
-        Assert.Equal(("1550", "200"), (gc.cashTxt.text, gc.goldTxt.text));
+        buttons.actionOfButton("cash");
+        buttons.actionOfButton("gold");
+        Host.Run(21);
+        Assert.Equal((1600, 300), (PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetInt("total_gold")));
+        Assert.Equal(("1600", "300"), (gc.cashTxt.text, gc.goldTxt.text));
         gc.UpdateScore(30);
         Assert.Equal("30", gc.scoreTxt.text);
     }
@@ -165,8 +167,15 @@ public class MenuTests
         Host.Run(1);
         Assert.Equal(1600, PlayerPrefs.GetInt("total_cash"));
         Assert.Empty(PopUps());
+        var ads = Game.Find<AdsManager>();
+        ads.videoSkipped = true;
+        gc.freeCashButton();
+        ads.videoSkipped = false;
+        gc.freeCashButton();
+        Host.Run(1);
+        Assert.Equal(1700, PlayerPrefs.GetInt("total_cash"));
 
-        Game.Find<AdsManager>().videoReady = false;
+        ads.videoReady = false;
         gc.freeCashButton();
         Assert.Equal("Video Not Available", PopUps()[0].title.text);
     }
@@ -192,14 +201,14 @@ public class MenuTests
         Assert.NotSame(first, GameControllerSingleton.Instance);
     }
 
-    static GameUp EndScreen(string status)
+    static GameUp EndScreen(string status, int xp = 10)
     {
         PlayerPrefs.SetString("GameStatus", status);
         PlayerPrefs.SetInt("PlayerGameScore", 100);
         PlayerPrefs.SetInt("LevelBonus", 50);
         PlayerPrefs.SetInt("CashReward", 500);
         PlayerPrefs.SetInt("GoldReward", 20);
-        PlayerPrefs.SetInt("XpReward", 10);
+        PlayerPrefs.SetInt("XpReward", xp);
         Game.Open(1, newPlayer: false);
         Host.Run(7);
         return Game.Find<GameUp>();
@@ -213,12 +222,19 @@ public class MenuTests
         Assert.True(screen.CollectButtton.activeSelf && screen.DoubleRewardBtn.activeSelf);
         Assert.Equal(1f, screen.Title.transform.localScale.x, 3);
         screen.doublerewardBtn();
+        screen.doublerewardBtn();
         Assert.Equal(("1000", "100", "40"), (screen.LevelRewardCash.text, screen.BonusRewardCash.text, screen.LevelRewardGold.text));
         screen.collectReward();
         Host.Run(5);
         Assert.Equal((2600, 140, 200, 10), (PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetInt("total_gold"), PlayerPrefs.GetInt("player_score"), PlayerPrefs.GetInt("curr_xp")));
         Assert.False(PlayerPrefs.HasKey("CashReward") || PlayerPrefs.HasKey("GameStatus"));
         Assert.Null(Game.Find<GameUp>());
+
+        // 360 XP at level 2 leaves level 3 at 160/300: the bar stops full at 300, short of 350.
+        PlayerPrefs.SetInt("curr_lvl", 2);
+        screen = EndScreen("GameUp", 350);
+        Host.Run(150);
+        Assert.True(screen.CollectButtton.activeSelf);
     }
 
     [Fact]

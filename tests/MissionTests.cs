@@ -41,6 +41,9 @@ public class MissionTests
         Assert.True(diver.activeSelf && diver.transform.parent == null);
         Assert.Same(special.skyDivers[0].AlertPos, diver.GetComponent<SkyDiver>().AlertPos);
         Assert.Equal("Destroy Heli", level.ref_GamePlayController.messageTitle.text);
+        Host.Press(KeyCode.PageDown);
+        special.ApplyDamage(100);
+        Assert.Equal("GameUp", PlayerPrefs.GetString("GameStatus"));
     }
 
     [Fact]
@@ -73,7 +76,8 @@ public class MissionTests
         tank.transform.position = new Vector3(500, 0, 0);
         Host.Run(6);
         Assert.Equal(power, tank.engine.currentPower);
-        Assert.NotNull(GameObject.FindGameObjectWithTag("CityTarget").GetComponentInChildren<ParticleSystem>());
+        var city = GameObject.FindGameObjectWithTag("CityTarget").transform.position;
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), effect => effect.transform.position == city);
     }
 
     [Fact]
