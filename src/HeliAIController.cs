@@ -327,7 +327,8 @@ public class HeliAIController : MonoBehaviour
     void ThrowSkyDiverCommado()
     {
         // Once every diver is dropped, a helicopter that ignored damage (None) becomes Normal and
-        // can be destroyed; special and enemy helicopters keep their type and still report when destroyed.
+        // can be destroyed; special and enemy helicopters keep their type and still report when
+        // destroyed.
         if (currentSkyDiver >= totalSkyDivers)
         {
             if (heliDestroyType.Equals(HeliDestroyType.None))
