@@ -95,17 +95,17 @@ public class GameController : MonoBehaviour {
         // Only the last child of the document's last node is scanned, so the level entries must
         // sit there.
         XmlNode objectList = xmlDoc.LastChild.LastChild;
-        int noOfCurrencyOptions = objectList.ChildNodes.Count;
-        for (int i=0; i<noOfCurrencyOptions; i++)
+        int noOfXpEntries = objectList.ChildNodes.Count;
+        for (int i=0; i<noOfXpEntries; i++)
         {
-                XmlNode currency = objectList.ChildNodes.Item(i); 
+                XmlNode xpEntry = objectList.ChildNodes.Item(i); 
                 // Matches the entry for the current saved level, e.g. "xp_3" at level 3; with no
                 // match xpNeeded stays unchanged.
-                if(currency.Name.Equals("xp_"+PlayerPrefs.GetInt("curr_lvl").ToString()))
+                if(xpEntry.Name.Equals("xp_"+PlayerPrefs.GetInt("curr_lvl").ToString()))
                 {
-                    for(int y=0;y<currency.ChildNodes.Count;y++)
+                    for(int y=0;y<xpEntry.ChildNodes.Count;y++)
                     {
-                        XmlNode info = currency.ChildNodes.Item(y);
+                        XmlNode info = xpEntry.ChildNodes.Item(y);
                         // int.Parse throws on a non-numeric value, which ends the read with a
                         // FormatException.
                         if(info.Name=="xp_need")
@@ -229,10 +229,10 @@ public class GameController : MonoBehaviour {
                 setHeaderUI("xp", 0);
 
                 setHeaderUI("lvl", 1);
-                TextAsset textData1 = Resources.Load("CustomData/PlayerLevels") as TextAsset;
+                TextAsset textData = Resources.Load("CustomData/PlayerLevels") as TextAsset;
                 // Reloads thresholds after the level changes so the next target matches the new
                 // level.
-                readingXmlData(textData1.text);
+                readingXmlData(textData.text);
                 nextTargetXp = xpNeeded;
                 xpText.text = currentXp.ToString() + "/" + nextTargetXp.ToString();
                 xpBar.fillAmount = ((float)currentXp) / ((float)nextTargetXp);
@@ -293,9 +293,9 @@ public class GameController : MonoBehaviour {
         // Defaults must exist before the header reads PlayerPrefs below.
         setDefaultGamePrefs();
 
-        TextAsset textData1 = Resources.Load("CustomData/PlayerLevels") as TextAsset;
+        TextAsset textData = Resources.Load("CustomData/PlayerLevels") as TextAsset;
         // Thresholds must load before setHeaderUI("xp") uses xpNeeded.
-        readingXmlData(textData1.text);
+        readingXmlData(textData.text);
         OpenTask(string.Empty);
         OpenMenu("MainMenu");
         setHeaderUI("cash", 0);
