@@ -138,7 +138,7 @@ public class GameController : MonoBehaviour {
         if( result.Equals(RewardVideoResults.Completed) )
         {
             // With an end-of-level screen open the video doubles its reward; else it pays rewardAmount.
-            GameUp temp = FindObjectOfType<GameUp>() as GameUp;
+            GameUp temp = FindObjectOfType<GameUp>();
             if (temp)
                 temp.doubleReward("completed");
             else
@@ -349,7 +349,7 @@ public class GameController : MonoBehaviour {
         // The exit prompt is skipped while any popup or loading screen is already present.
         if (Input.GetKeyUp(KeyCode.Escape) && !FindObjectOfType<GenericPopUp>() && !FindObjectOfType<Loading>())
         {
-                GameObject temp = (GameObject)GameObject.Instantiate(popup);
+                GameObject temp = Instantiate(popup);
                 temp.name = "Exit";
                 temp.GetComponent<GenericPopUp>().setPopUp("Exit", "Do you want to exit?", "Yes", "quit");
                 temp.GetComponent<RectTransform>().SetParent(transform, false);

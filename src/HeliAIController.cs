@@ -39,7 +39,7 @@ public class HeliAIController : MonoBehaviour
     public bool rocketLauncherhints;
 
     [System.Serializable]
-    public class FireGameObject : object
+    public class FireGameObject
     {
         public GameObject bulletPrefab;
         public GameObject firePoint;
@@ -185,7 +185,7 @@ public class HeliAIController : MonoBehaviour
             // Adds a fixed 1.25 spin about z so the crash tumbles.
             rb.AddTorque(new Vector3(0, 0, 0.25f) * 5, ForceMode.VelocityChange);
 
-            GameObject fireGamobj = Instantiate(engine.fireParticle, gameObject.transform.position, Quaternion.identity) as GameObject;
+            GameObject fireGamobj = Instantiate(engine.fireParticle, gameObject.transform.position, Quaternion.identity);
             fireGamobj.transform.position = new Vector3(fireGamobj.transform.position.x, fireGamobj.transform.position.y + 0.5f, fireGamobj.transform.position.z);
             // Parented so the fire follows the wreck and is destroyed with it.
             fireGamobj.transform.parent = gameObject.transform;
@@ -254,7 +254,7 @@ public class HeliAIController : MonoBehaviour
             Debug.DrawLine(fire.firePoint.transform.position, hit.point, Color.green, 1);
             if (hit.collider.tag.Equals("Player") || hit.collider.tag.Equals("CityTarget") || hit.collider.tag.Equals("Tank"))
             {
-                GameObject bullet = Instantiate(fire.bulletPrefab, fire.firePoint.transform.position, fire.firePoint.transform.rotation) as GameObject;
+                GameObject bullet = Instantiate(fire.bulletPrefab, fire.firePoint.transform.position, fire.firePoint.transform.rotation);
                 bullet.transform.LookAt(playerTarget);
                 audioSource.PlayOneShot(fire.fireSound);
             }
